@@ -1,0 +1,28 @@
+using System.Net;
+using System.IO;
+using System.Xml;
+
+namespace TeltaRia.Gmail {
+	public class GmailFeed {
+		private CookieContainer cookies = new CookieContainer();
+
+		public XmlDocument GetGmailFeed(string userName, string password) {
+			HttpWebRequest request =
+				(HttpWebRequest)WebRequest.Create("https://gmail.google.com/gmail/feed/atom/");
+			request.CookieContainer = cookies;
+			request.Credentials = new NetworkCredential(userName, password);
+			XmlDocument xmlDoc = new XmlDocument();
+			
+			HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+			if((int)response.StatusCode==200)
+			{
+				XmlTextReader xmlRead = new XmlTextReader(response.GetResponseStream());
+				xmlDoc.Load(xmlRead);
+				xmlRead.Close();
+			}
+			response.Close();
+
+			return xmlDoc;
+		}
+	}
+}

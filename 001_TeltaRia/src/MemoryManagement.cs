@@ -1,0 +1,21 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+
+namespace TeltaRia {
+	public class MemoryManagement {
+
+		[DllImport("kernel32.dll", EntryPoint = "SetProcessWorkingSetSize", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
+		static extern int SetProcessWorkingSetSize(IntPtr process, 
+			int minimumWorkingSetSize, int maximumWorkingSetSize);
+
+		public void FlushMemory() {
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT) {
+				SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle,
+					-1, -1);
+			}
+		}
+	}
+}
