@@ -7,8 +7,9 @@ namespace TeltaRia.Gmail {
 		private CookieContainer cookies = new CookieContainer();
 
 		public XmlDocument GetGmailFeed(string userName, string password) {
+			string urlSetting = System.Configuration.ConfigurationSettings.AppSettings["TeltaRia.Gmail.GmailFeed"];
 			HttpWebRequest request =
-				(HttpWebRequest)WebRequest.Create("https://gmail.google.com/gmail/feed/atom/");
+				(HttpWebRequest)WebRequest.Create(urlSetting != null ? urlSetting : "https://gmail.google.com/gmail/feed/atom/");
 			request.CookieContainer = cookies;
 			request.Credentials = new NetworkCredential(userName, password);
 			XmlDocument xmlDoc = new XmlDocument();

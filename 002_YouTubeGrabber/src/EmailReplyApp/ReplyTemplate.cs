@@ -95,7 +95,7 @@ namespace EmailReplyApp
 					break;
 				}
 			}
-			ds.WriteXml(this.GetXMLFileName());
+			ds.WriteXml(this.GetXMLFileName(), XmlWriteMode.WriteSchema);
 			return true;
 		}
 
@@ -117,7 +117,7 @@ namespace EmailReplyApp
 			ds.Tables.Add();
 			ds.Tables[0].Columns.Add("Tag");
 			ds.Tables[0].Columns.Add("BodyText");
-			ds.WriteXml(strFileName);
+			ds.WriteXml(strFileName, XmlWriteMode.WriteSchema);
 		}
 
 		public string GetXMLFileName()

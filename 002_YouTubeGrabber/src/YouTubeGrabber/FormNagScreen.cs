@@ -598,10 +598,24 @@ namespace YouTubeGrabber
             TopMost = false;
 
             if (DistCannel == DistributionChannel.RegNow)
-                System.Diagnostics.Process.Start(GetRegNowURL());
+                OpenInBrowser(GetRegNowURL());
             else
-                System.Diagnostics.Process.Start("http://www.vendor-shop.example/order.php");
+                OpenInBrowser("http://www.vendor-shop.example/order.php");
 
+        }
+
+        // Mono 6.8 on Linux gives up on a URL in Process.Start without trying xdg-open, so the
+        // desktop's opener is called by name when the shell can't open it.
+        private static void OpenInBrowser(string url)
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(url);
+            }
+            catch (Win32Exception)
+            {
+                System.Diagnostics.Process.Start("xdg-open", url);
+            }
         }
 
         // Retrieve RegNow URL.  As a default return RegNow's page
