@@ -19,9 +19,10 @@ public class LibraryTests {
 		table.Columns.Add("Note");
 		table.Rows.Add("a", DBNull.Value);
 		table.Rows.Add("b", "two\r\nlines");
+		table.Rows.Add("c, d", "say \"hi\"");
 		string file = Path.Combine(Support.NewFolder(), "out.csv");
 		new CSVWriter().WriteCSVFile(data, file);
-		Assert.Equal(new[] { "Name,Note", "a,", "b,two\\r\\nlines" }, File.ReadAllLines(file));
+		Assert.Equal(new[] { "Name,Note", "a,", "b,two\\r\\nlines", "\"c, d\",\"say \"\"hi\"\"\"" }, File.ReadAllLines(file));
 	}
 
 	[Fact]

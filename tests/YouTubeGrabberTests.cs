@@ -72,6 +72,8 @@ public class YouTubeGrabberTests {
 	public void MergeFilesPrefixesTagsThatTheDestinationHolds() {
 		string folder = Support.NewFolder();
 		ReplyTemplate templates = TemplatesIn(Path.Combine(folder, "templates.xml"));
+		File.Copy(templates.GetXMLFileName(), Path.Combine(folder, "empty.xml"));
+		templates.MergeFiles(Path.Combine(folder, "empty.xml"), templates.GetXMLFileName());
 		templates.AddItem("hello", "Hello from here.");
 		DataSet source = new DataSet();
 		DataTable table = source.Tables.Add();

@@ -71,9 +71,13 @@ namespace TeltaRia {
 
 		private string retrieveFromURL(WebRequest request) {
 			WebResponse response = request.GetResponse();
-			Stream responseStream = response.GetResponseStream();
-			StreamReader reader = new StreamReader(responseStream);
-			return reader.ReadToEnd();
+			try {
+				Stream responseStream = response.GetResponseStream();
+				StreamReader reader = new StreamReader(responseStream);
+				return reader.ReadToEnd();
+			} finally {
+				response.Close();
+			}
 		}
 	}
 }

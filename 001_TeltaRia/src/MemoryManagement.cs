@@ -7,14 +7,14 @@ namespace TeltaRia {
 
 		[DllImport("kernel32.dll", EntryPoint = "SetProcessWorkingSetSize", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
 		static extern int SetProcessWorkingSetSize(IntPtr process, 
-			int minimumWorkingSetSize, int maximumWorkingSetSize);
+			IntPtr minimumWorkingSetSize, IntPtr maximumWorkingSetSize);
 
 		public void FlushMemory() {
 			GC.Collect();
 			GC.WaitForPendingFinalizers();
 			if (Environment.OSVersion.Platform == PlatformID.Win32NT) {
 				SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle,
-					-1, -1);
+					new IntPtr(-1), new IntPtr(-1));
 			}
 		}
 	}

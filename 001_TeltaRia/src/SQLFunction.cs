@@ -59,18 +59,20 @@ namespace TeltaRia {
 				cmd.Connection = conn;
 				try {
 					returnVal = cmd.ExecuteNonQuery();
-				} catch (Exception exp) {
-					string expString = exp.Message;
+				} finally {
+					conn.Close();
 				}
-				conn.Close();
 			} else {
 				IDbConnection conn = new System.Data.SqlClient.SqlConnection(ConnString);
 				IDbCommand cmd = new System.Data.SqlClient.SqlCommand();
 				conn.Open();
 				cmd.Connection = conn;
 				cmd.CommandText = queryString;
-				returnVal = cmd.ExecuteNonQuery();
-				conn.Close();
+				try {
+					returnVal = cmd.ExecuteNonQuery();
+				} finally {
+					conn.Close();
+				}
 			}
 		}
 	}

@@ -15,13 +15,19 @@ namespace TeltaRia.Gmail {
 			XmlDocument xmlDoc = new XmlDocument();
 			
 			HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-			if((int)response.StatusCode==200)
+			try
 			{
-				XmlTextReader xmlRead = new XmlTextReader(response.GetResponseStream());
-				xmlDoc.Load(xmlRead);
-				xmlRead.Close();
+				if((int)response.StatusCode==200)
+				{
+					XmlTextReader xmlRead = new XmlTextReader(response.GetResponseStream());
+					xmlDoc.Load(xmlRead);
+					xmlRead.Close();
+				}
 			}
-			response.Close();
+			finally
+			{
+				response.Close();
+			}
 
 			return xmlDoc;
 		}

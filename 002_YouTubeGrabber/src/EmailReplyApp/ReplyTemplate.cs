@@ -35,7 +35,7 @@ namespace EmailReplyApp
 				drNewRow["BodyText"]=drSourceRow["BodyText"];
 				dsDestination.Tables[0].Rows.Add(drNewRow);
 			}
-			dsDestination.WriteXml(strDestinationFile);
+			dsDestination.WriteXml(strDestinationFile, XmlWriteMode.WriteSchema);
 		}
 
 		public ReplyItem GetItem(string strTagName)

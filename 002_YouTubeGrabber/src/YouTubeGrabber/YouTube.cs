@@ -61,6 +61,7 @@ namespace YouTubeGrabber
 				strm = wc.OpenRead(URL);
 				tr = new StreamReader(strm,Encoding.UTF8,false);
 				string strHTML = tr.ReadToEnd();
+				tr.Close();
 			
 				f.URL = Regex.Match(strHTML,RE).ToString();
 				f.URL = f.URL.Replace("watch_fullscreen","http://www.youtube.com/get_video");
