@@ -9,7 +9,7 @@ namespace TeltaRia {
 			set { _AdditionalHeaders = value; }
 		}
 
-		private void WebBrowser_BeforeNavigate(string uRL, int b, string c,
+		private void WebBrowser_BeforeNavigate(string URL, int Flags, string TargetFrameName,
 			ref object PostData, string Headers, ref bool Cancel) {}
 	}
 }
