@@ -1,7 +1,4 @@
 using System;
-using Microsoft.Win32;
-using System.Data.SqlClient;
-using System.Data.OleDb;
 
 namespace TeltaRia {
 	public class Encryption {
@@ -265,7 +262,7 @@ namespace TeltaRia {
 						d = "'";
 						break;
 					case "s.*":
-						d = Convert.ToString(Convert.ToChar(34));
+						d = "\"";
 						break;
 					case "&?W":
 						d = ",";

@@ -30,8 +30,7 @@ namespace TeltaRia {
 		}
 
 		private void writeToURL(System.Net.WebRequest request, string data) {
-			byte[] bytes=null;
-			bytes = Encoding.ASCII.GetBytes(data);
+			byte[] bytes = Encoding.ASCII.GetBytes(data);
 			request.ContentLength = bytes.Length;
 			Stream outputStream = request.GetRequestStream();
 			outputStream.Write(bytes,0,bytes.Length);

@@ -50,7 +50,6 @@ namespace TeltaRia {
 		}
 
 		public void RunSQLNONQuery(string ConnString, string queryString) {
-			int returnVal = 0;
 			if (ConnString.ToLower().IndexOf("ole") > 0) {
 				OleDbConnection conn = new OleDbConnection(ConnString);
 				OleDbCommand cmd = new OleDbCommand();
@@ -58,7 +57,7 @@ namespace TeltaRia {
 				cmd.CommandText = queryString;
 				cmd.Connection = conn;
 				try {
-					returnVal = cmd.ExecuteNonQuery();
+					cmd.ExecuteNonQuery();
 				} finally {
 					conn.Close();
 				}
@@ -69,7 +68,7 @@ namespace TeltaRia {
 				cmd.Connection = conn;
 				cmd.CommandText = queryString;
 				try {
-					returnVal = cmd.ExecuteNonQuery();
+					cmd.ExecuteNonQuery();
 				} finally {
 					conn.Close();
 				}

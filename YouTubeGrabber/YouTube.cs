@@ -4,7 +4,6 @@ using System.Net;
 using System;
 using TeltaRia.CustomStorage;
 using System.Text.RegularExpressions;
-using YouTubeGrabber;
 namespace YouTubeGrabber
 {
 	public class YouTube

@@ -17,7 +17,7 @@ namespace TeltaRia.Gmail {
 			HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 			try
 			{
-				if((int)response.StatusCode==200)
+				if(response.StatusCode==HttpStatusCode.OK)
 				{
 					XmlTextReader xmlRead = new XmlTextReader(response.GetResponseStream());
 					xmlDoc.Load(xmlRead);
